@@ -199,6 +199,8 @@ public class FirstPersonPlayerMovement : MonoBehaviour
     {
         IsSprinting = false; // Sprinting is now false
         _finalSpeed = _baseSpeed; // Reset base speed
+        _bobFrequencyMultiplyer = 1f;
+        _bobMagnitudeMultiplyer = 1f;
     }
 
     private void DepleateStamina()

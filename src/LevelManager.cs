@@ -97,26 +97,27 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the final level is checked, so jumping from 4 to 6 passes level 5 without a health
-    /// raise.
+    /// Each level passed is checked, so jumping from 4 to 6 still gives level 5's health raise.
     /// </summary>
     public void IncrimentPlayerLevel(int amount)
     {
-        _playerLevel+= amount;
-        CheckLevelIncreases();
+        for (int i = 0; i < amount; i++) {
+            IncrimentPlayerLevel();
+        }
     }
 
     /// <summary> Check if stats need to increase </summary>
     private void CheckLevelIncreases()
     {
-        // These checks only log and do not return, so a missing reference still reaches the calls
-        // below.
+        // A missing reference is logged and the raises are skipped.
         if(_player == null) {
             Debug.LogError("Player Obj reference missing", this.gameObject);
+            return;
         }
 
         if(_playerMovement == null) {
             Debug.LogError("Player movement script reference missing", this.gameObject);
+            return;
         }
 
         // Health rises at levels 5, 10, 15 and so on; stamina rises at 10, 20 and so on, so level

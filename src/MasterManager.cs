@@ -64,7 +64,7 @@ public class MasterManager : MonoBehaviour
 
     /// <summary>
     /// Waits up to 300 frames for the serialized references to be filled, then reports whichever
-    /// are still null.
+    /// are still null and fills them from the managers' instances.
     /// </summary>
     IEnumerator FindManagers()
     {
@@ -111,13 +111,12 @@ public class MasterManager : MonoBehaviour
 
             Debug.LogWarning(warningBuilder.ToString());
 
-        } else {
-            // Only reached when all five references are already set.
-            _coinManager = _coinManager ?? PlayerCoinManager.Instance;
-            _uiManager = _uiManager ?? UI_Manager.Instance;
-            _sceneManager = _sceneManager ?? SceneManager_Scr.Instance;
-            _editorManager = _editorManager ?? EditorManager.Instance;
-            _playerLevelManager = _playerLevelManager ?? LevelManager.Instance;
+            // Falls back to the instance of each manager left unassigned.
+            if (_coinManager == null) _coinManager = PlayerCoinManager.Instance;
+            if (_uiManager == null) _uiManager = UI_Manager.Instance;
+            if (_sceneManager == null) _sceneManager = SceneManager_Scr.Instance;
+            if (_editorManager == null) _editorManager = EditorManager.Instance;
+            if (_playerLevelManager == null) _playerLevelManager = LevelManager.Instance;
         }
     }
 

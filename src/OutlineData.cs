@@ -17,7 +17,8 @@ public class OutlineData : ScriptableObject
     {
         if (outlineComponent == null)
         {
-            outlineComponent = (outlineObject.GetComponent<Outline>()) ?? (outlineObject.AddComponent<Outline>());
+            outlineComponent = outlineObject.GetComponent<Outline>();
+            if (outlineComponent == null) outlineComponent = outlineObject.AddComponent<Outline>();
         }
 
         outlineComponent.OutlineColor = this._outlineColour;

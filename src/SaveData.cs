@@ -6,7 +6,7 @@ using UnityEngine;
 public class SaveData : ScriptableObject
 {
     [Header("Path To The Saved Files Folder")]
-    [SerializeField] private string SAVED_FILES_PATH = Application.dataPath + "Assets/SaveFiles";
+    [SerializeField] private string SAVED_FILES_PATH = "Assets/SaveFiles";
 
 
     // STATICS  :- 

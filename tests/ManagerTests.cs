@@ -57,14 +57,14 @@ public class ManagerTests : SceneTest
     }
 
     [Fact]
-    public void IncrimentPlayerLevelChecksOnlyTheFinalLevel()
+    public void IncrimentPlayerLevelRaisesAtEachPassedMilestone()
     {
         StartGame();
         LevelManager.Instance.IncrimentPlayerLevel(6);
         Assert.Equal(6, LevelManager.Instance.GetPlayerLevel());
-        Assert.Equal(100f, Health(Player));
-        LevelManager.Instance.IncrimentPlayerLevel(4);
         Assert.Equal(105f, Health(Player));
+        LevelManager.Instance.IncrimentPlayerLevel(4);
+        Assert.Equal(110f, Health(Player));
     }
 
     [Fact]
@@ -106,5 +106,6 @@ public class ManagerTests : SceneTest
         Run(2);
         Assert.Contains("Coin Manager Not Found", Output.ToString());
         Assert.DoesNotContain("UI Manager Not Found", Output.ToString());
+        Assert.Same(PlayerCoinManager.Instance, MasterManager.Instance.GetManager(ManagerType.CoinManager));
     }
 }

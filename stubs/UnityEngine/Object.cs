@@ -122,7 +122,13 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
+        internal static bool constructing;
+
+        public static T CreateInstance<T>() where T : ScriptableObject, new()
+        {
+            constructing = true;
+            try { return new T(); } finally { constructing = false; }
+        }
     }
 
     /// <summary> Position and rotation relative to the parent; children follow their parent. </summary>

@@ -30,7 +30,10 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string dataPath => Path.Combine(Environment.CurrentDirectory, "Assets");
+        // As in the engine, not allowed while a ScriptableObject is being constructed.
+        public static string dataPath => ScriptableObject.constructing
+            ? throw new InvalidOperationException("get_dataPath is not allowed to be called from a ScriptableObject constructor")
+            : Path.Combine(Environment.CurrentDirectory, "Assets");
     }
 
     public static class Screen

@@ -62,9 +62,7 @@ public partial class PlayerScr_HealthController : MonoBehaviour, IHasHealth
         if (_UI_Manager != null)
         {
             // The UI shows whole numbers only. Example: 37.8 is shown as 37.
-            float _currentHealth_Int = (int)_currentHealth;
-            float _maximumHealth_Int = (int)_maximumHealth;
-            _UI_Manager.SetHealth((int)_currentHealth_Int, (int)_maximumHealth_Int);
+            _UI_Manager.SetHealth((int)_currentHealth, (int)_maximumHealth);
         }
     }
 }

@@ -14,7 +14,7 @@ public class DefaultItemDatabaseData : ScriptableObject
     {
         if (DefaultItemDatabase == null || DefaultItemDatabase.Count <= 0)
         {
-            DefaultItemDatabase = new List<GameObject>() { Resources.Load<GameObject>("The Prefabs Path") ?? null};
+            DefaultItemDatabase = new List<GameObject>() { Resources.Load<GameObject>("The Prefabs Path") };
             return DefaultItemDatabase.ToArray();
         }
 

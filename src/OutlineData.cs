@@ -25,6 +25,6 @@ public class OutlineData : ScriptableObject
         outlineComponent.OutlineWidth = this._outlineWidth;
         outlineComponent.OutlineMode = this._outlineMode;
 
-        outlineComponent.enabled = (_isDisableOnStart) ? false : true;
+        outlineComponent.enabled = !_isDisableOnStart;
     }
 }

@@ -8,11 +8,11 @@ public class MobData : ScriptableObject
     [SerializeField] private float _maximumHealth = 1;
     [SerializeField] private float _currentHealth = 1;
 
-    public float MaximumHealth { get { return _maximumHealth; } private set {; } }
+    public float MaximumHealth { get { return _maximumHealth; } }
     /// <summary>
     /// When the flag is set, this returns MaximumHealth and ignores the serialized current value.
     /// </summary>
-    public float CurrentHealth { get { if (_currentHealthIsMaxHealth) { return MaximumHealth; } return _currentHealth; } private set {;} }
+    public float CurrentHealth { get { if (_currentHealthIsMaxHealth) { return MaximumHealth; } return _currentHealth; } }
 
     //Attack
     [SerializeField] private float _attackRange = 0.5f;
